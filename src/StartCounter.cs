@@ -1,0 +1,34 @@
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// Enabling this object holds both generators off for 4 seconds, then turns them on.
+/// </summary>
+public class StartCounter : MonoBehaviour
+{
+    public GameObject Generator1;
+    public GameObject Generator2;
+
+    void OnEnable()
+    {
+        // 1) Deaktivace generátorů při zapnutí objektu
+        Generator1.SetActive(false);
+        // Both fields are used here without a null check, unlike in the coroutine.
+        Generator2.SetActive(false);
+
+        // 2) Spuštění korutiny
+        StartCoroutine(StartGenerators());
+    }
+
+    IEnumerator StartGenerators()
+    {
+        // 3) Počkej 4 s****
+        yield return new WaitForSeconds(4f);
+
+        // 4) Aktivace generátorů
+        if (Generator1 != null)
+            Generator1.SetActive(true);
+        if (Generator2 != null)
+            Generator2.SetActive(true);
+    }
+}
