@@ -132,13 +132,14 @@ namespace UnityEngine
 
         internal void Remove()
         {
+            if (!Engine.objects.Remove(this))
+                return;
             foreach (Transform child in transform.children.ToArray())
                 child.gameObject.Remove();
             foreach (Component component in components)
                 Engine.Call(component, "OnDestroy");
             activeSelf = false;
             transform.parent?.children.Remove(transform);
-            Engine.objects.Remove(this);
         }
     }
 
@@ -199,7 +200,7 @@ namespace UnityEngine
         {
             frame++;
             GameObject[] live = objects.ToArray();
-            foreach (string step in new[] { "Start", "FixedUpdate", "Update", "" })
+            foreach (string step in new[] { "Start", "FixedUpdate", "Update", "coroutines" })
             {
                 foreach (GameObject go in live)
                 {
@@ -207,7 +208,7 @@ namespace UnityEngine
                     {
                         if (!go.activeInHierarchy)
                             break;
-                        if (step == "")
+                        if (step == "coroutines")
                             RunCoroutines(component as MonoBehaviour);
                         else if (step == "Start" && !component.started)
                         {
