@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine's UI, audio, video and input modules and for TextMesh Pro (not
 // the real ones): only the members that the game's scripts and the host call.
-using System;
 using UnityEngine;
 
 namespace UnityEngine.UI
