@@ -12,7 +12,7 @@ using UnityEngine.Video;
 
 public static class Program
 {
-    public static GameObject intro, story, menu, game, tutorial, table, pole, player;
+    public static GameObject intro, story, menu, game, tutorial, table, pole, player, ground, wall;
     public static GameObject[] watched;
     public static LanguageManager language;
     public static TMP_Text title, hint;
@@ -117,6 +117,8 @@ public static class Program
         voice.audioCZ = Asset<AudioClip>("voice_cz");
         voice.audioEN = Asset<AudioClip>("voice_en");
         player = Make("player", game);
+        ground = Make("ground", game);
+        wall = Make("wall", game);
         player.AddComponent<Rigidbody2D>();
         player.AddComponent<Animator>();
         player.AddComponent<AudioSource>();
@@ -161,8 +163,9 @@ public static class Program
             case "stop": player.SendMessage("OnMove", new InputValue(new Vector2(0, 0))); break;
             case "jump": player.SendMessage("OnJump", new InputValue(1f)); break;
             case "attack": player.SendMessage("OnAttack", new InputValue(1f)); break;
-            case "land": Touch(new Vector2(0, 1)); break;
-            case "wall": Touch(new Vector2(1, 0)); break;
+            case "land": Touch("OnCollisionEnter2D", ground, new Vector2(0, 1)); break;
+            case "wall": Touch("OnCollisionEnter2D", wall, new Vector2(1, 0)); break;
+            case "fall": Touch("OnCollisionExit2D", ground, new Vector2(0, 1)); break;
             case "poop":
                 for (int i = int.Parse(arg); i > 0; i--)
                     new GameObject("poop").AddComponent<PoopRegister>();
@@ -197,9 +200,9 @@ public static class Program
         return float.Parse(text, CultureInfo.InvariantCulture);
     }
 
-    static void Touch(Vector2 normal)
+    static void Touch(string message, GameObject other, Vector2 normal)
     {
-        player.SendMessage("OnCollisionEnter2D", new Collision2D { contacts = new[] { new ContactPoint2D { normal = normal } } });
+        player.SendMessage(message, new Collision2D { gameObject = other, contacts = new[] { new ContactPoint2D { normal = normal } } });
     }
 
     static void Show()

@@ -29,6 +29,7 @@ public class PlayerController2D : MonoBehaviour
     float startScaleX;
     float horizontal;
     bool isGrounded = true;
+    GameObject ground;
 
     void Awake()
     {
@@ -149,7 +150,16 @@ public class PlayerController2D : MonoBehaviour
         if (collision.contacts[0].normal.y > 0.5f)
         {
             isGrounded = true;
+            ground = collision.gameObject;
             anim.SetBool("jump", false);
         }
+    }
+
+    void OnCollisionExit2D(Collision2D collision)
+    {
+        // Leaving the ground that was landed on (e.g. walking off an edge) ends grounding; leaving
+        // a wall does not.
+        if (collision.gameObject == ground)
+            isGrounded = false;
     }
 }

@@ -144,6 +144,8 @@ public class GameTests
         Play("jump", "wall", "jump");
         Assert.Equal(0f, body.linearVelocity.y);
         Assert.True(Program.player.GetComponent<Animator>().GetBool("jump"));
+        Play("land", "fall", "jump");
+        Assert.Equal(0f, body.linearVelocity.y);
     }
 
     [Fact]
