@@ -12,14 +12,13 @@ public class TextTranslate : MonoBehaviour
 
     void OnEnable()
     {
-        // Subscribed on each enable but removed only on destroy, so every re-enable adds another
-        // LoadText call per language change.
+        // Subscribed while enabled; a re-enable loads the text of the current language.
         tmp = GetComponent<TMP_Text>();
         LoadText();
         LanguageManager.OnLanguageChanged += LoadText;
     }
 
-    void OnDestroy()
+    void OnDisable()
     {
         LanguageManager.OnLanguageChanged -= LoadText;
     }

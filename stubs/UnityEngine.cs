@@ -134,11 +134,11 @@ namespace UnityEngine
         {
             if (!Engine.objects.Remove(this))
                 return;
+            SetActive(false);
             foreach (Transform child in transform.children.ToArray())
                 child.gameObject.Remove();
             foreach (Component component in components)
                 Engine.Call(component, "OnDestroy");
-            activeSelf = false;
             transform.parent?.children.Remove(transform);
         }
     }

@@ -66,6 +66,10 @@ public class GameTests
         Assert.Equal("Main menu", Program.title.text);
         Play("cz");
         Assert.Equal("Hlavní menu", Program.title.text);
+        Play("play", "en");
+        Assert.Equal("Hlavní menu", Program.title.text);
+        Play("menu");
+        Assert.Equal("Main menu", Program.title.text);
     }
 
     [Fact]
