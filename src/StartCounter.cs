@@ -11,21 +11,21 @@ public class StartCounter : MonoBehaviour
 
     void OnEnable()
     {
-        // 1) Deaktivace generátorů při zapnutí objektu
+        // Deaktivace generátorů při zapnutí objektu
         Generator1.SetActive(false);
         // Both fields are used here without a null check, unlike in the coroutine.
         Generator2.SetActive(false);
 
-        // 2) Spuštění korutiny
+        // Spuštění korutiny
         StartCoroutine(StartGenerators());
     }
 
     IEnumerator StartGenerators()
     {
-        // 3) Počkej 4 s****
+        // Počkej 4 s
         yield return new WaitForSeconds(4f);
 
-        // 4) Aktivace generátorů
+        // Aktivace generátorů
         if (Generator1 != null)
             Generator1.SetActive(true);
         if (Generator2 != null)

@@ -11,7 +11,7 @@ public class TutorialHandler : MonoBehaviour
         if (Tutorial == null)
             return;
 
-        // Pokud tutorial je aktivní a éžádná korutina není spuštěna, spustit
+        // Pokud tutorial je aktivní a žádná korutina není spuštěna, spustit
         if (Tutorial.activeSelf && tutorialCoroutine == null)
         {
             tutorialCoroutine = StartCoroutine(TutorialTimer());
